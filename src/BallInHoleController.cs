@@ -1,0 +1,15 @@
+using Game;
+using UnityEngine;
+
+public class BallInHoleController : MonoBehaviour
+{
+    public HoleType HoleType;
+
+    void OnTriggerEnter(Collider other)
+    {
+        // Plays for any collider entering; GameController decides what the object and HoleType
+        // mean.
+        Camera.main.GetComponent<AudioSource>().Play();
+        GameController.RegisterBallInHole(other.gameObject, HoleType);
+    }
+}

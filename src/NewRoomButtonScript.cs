@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class NewRoomButtonScript : MonoBehaviour {
+	private GameObject newRoomWindow;
+	private Vector3 position;
+	
+	private void Start() {
+		newRoomWindow = GameObject.Find("NewRoom_window");
+		position = newRoomWindow.transform.position;
+	}
+	
+	/// <summary>
+	/// Moves the new-room window 3 units above the position recorded at Start, showing it.
+	/// </summary>
+	private void OnMouseDown() {
+		newRoomWindow.transform.position = new Vector3(position.x, position.y + 3.0f, position.z);
+	}
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+using Game;
+using UnityEngine.UI;
+
+public class RateController : MonoBehaviour {
+
+	void Update () {
+	    if(MessageBox.IsButtonClicked("RateButton"))
+        {
+            Rate();
+        }
+
+        if (MessageBox.IsButtonClicked("NotNowButton"))
+        {
+            NotNow();
+        }
+    }
+
+    private void Rate()
+    {
+        // Opens the store page; this dialog is not hidden here.
+        Application.OpenURL("https://play.google.com/store/apps/details?id=com.Tellador.BilliardsOnline");
+
+
+        Game.SoundController.PlaySound(Game.SoundController.clickAudioClip);
+        Game.MenuController.Loading.SetActive(true);
+    }
+
+    /// <summary>
+    /// Hides the dialog, then shows the loading overlay.
+    /// </summary>
+    private void NotNow()
+    {
+        Game.MessageBox.Hide();
+        Game.SoundController.PlaySound(Game.SoundController.clickAudioClip);
+        Game.MenuController.Loading.SetActive(true);
+    }
+}
