@@ -1,5 +1,4 @@
 using UnityEngine;
-using Game;
 
 public class AimingBall : MonoBehaviour
 {
@@ -22,18 +21,18 @@ public class AimingBall : MonoBehaviour
     {
         Vector3 stickRightNormaliezd = transform.position;
         // The line starts 0.24 units along the stick's right axis from this marker.
-        stickRightNormaliezd += GameController.Stick.transform.right.normalized*0.24f;
+        stickRightNormaliezd += Game.GameController.Stick.transform.right.normalized*0.24f;
         // The marker and the line are shown only while the stick is active.
-        GetComponent<SpriteRenderer>().enabled = GameController.Stick.isActiveAndEnabled;
-        _lineRenderer.enabled = GameController.Stick.isActiveAndEnabled;
+        GetComponent<SpriteRenderer>().enabled = Game.GameController.Stick.isActiveAndEnabled;
+        _lineRenderer.enabled = Game.GameController.Stick.isActiveAndEnabled;
         _lineRenderer.SetPosition(0, stickRightNormaliezd);
-        _lineRenderer.SetPosition(1, GameController.WhiteBall.transform.position);
+        _lineRenderer.SetPosition(1, Game.GameController.WhiteBall.transform.position);
 
         // The ray runs from the white ball opposite the stick's right axis; when nothing is hit,
         // the marker and scale keep last frame's values.
-        if (Physics.Raycast(GameController.WhiteBall.transform.position, -GameController.Stick.transform.right, out _hit))
+        if (Physics.Raycast(Game.GameController.WhiteBall.transform.position, -Game.GameController.Stick.transform.right, out _hit))
         {
-            var distance = (_hit.point - GameController.WhiteBall.transform.position).magnitude;
+            var distance = (_hit.point - Game.GameController.WhiteBall.transform.position).magnitude;
             // A distance of 4.5 gives scale 1; a distance of 2.25 gives 0.5.
             var scaleAmt = distance/4.5f;
             AimLineToScale.transform.localScale = new Vector3(scaleAmt, 1, 1);

@@ -1,4 +1,3 @@
-using Game;
 using UnityEngine;
 
 public class BallInHoleController : MonoBehaviour
@@ -10,6 +9,6 @@ public class BallInHoleController : MonoBehaviour
         // Plays for any collider entering; GameController decides what the object and HoleType
         // mean.
         Camera.main.GetComponent<AudioSource>().Play();
-        GameController.RegisterBallInHole(other.gameObject, HoleType);
+        Game.GameController.RegisterBallInHole(other.gameObject, HoleType);
     }
 }

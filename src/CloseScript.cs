@@ -1,7 +1,5 @@
-using Holoville.HOTween;
 
 using UnityEngine;
-using Holoville.HOTween.Core;
 
 public class CloseScript : MonoBehaviour
 {

@@ -24,6 +24,10 @@ public class Database : MonoBehaviour
 
     #endregion Request settup
 
+    public Database()
+    {
+    }
+
     public Database(List<PlayerRank> getPlayerRankSourandingResult, List<PlayerRank> getTopPlayersResult)
     {
         GetPlayerRankSourandingResult = getPlayerRankSourandingResult;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Game;
-using GameLogic;
 
 public class MatchWinOnlineController : MonoBehaviour {
 

@@ -1,16 +1,15 @@
 using UnityEngine;
-using Game;
 using UnityEngine.UI;
 
 public class RateController : MonoBehaviour {
 
 	void Update () {
-	    if(MessageBox.IsButtonClicked("RateButton"))
+	    if(Game.MessageBox.IsButtonClicked("RateButton"))
         {
             Rate();
         }
 
-        if (MessageBox.IsButtonClicked("NotNowButton"))
+        if (Game.MessageBox.IsButtonClicked("NotNowButton"))
         {
             NotNow();
         }

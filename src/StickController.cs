@@ -148,6 +148,7 @@ public class StickController : MonoBehaviour
         }
         // Snaps to the exact direction after the rough sweep.
         transform.right = -computerShootDirection;
+        ShootDirection = computerShootDirection;
 
         yield return new WaitForSeconds(0.5f);
 

@@ -1,11 +1,10 @@
 using UnityEngine;
-using Game;
 
 public class WaitingForPlayerController : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-        if(MessageBox.IsButtonClicked("Menu"))
+        if(Game.MessageBox.IsButtonClicked("Menu"))
         {
             LoadMenu();
         }

@@ -1,0 +1,3 @@
+public delegate void EnableBannerDelegate(bool isEnabled);
+
+public delegate void ShowInterstitialDelegate();

@@ -1,0 +1,1 @@
+public enum FoulType { NoFoul, WhiteBallDocked, WhiteBallHitNothing, WhiteBallHitOpponentBallType }

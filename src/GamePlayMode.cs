@@ -1,0 +1,1 @@
+public enum GamePlayMode { VersusAI, VersusFriend, Online }

@@ -1,0 +1,4 @@
+/// <summary>
+/// Which pocket a ball dropped into.
+/// </summary>
+public enum HoleType { Corner, Side }
