@@ -300,7 +300,7 @@ public static class Scenes
         Add<MatchLostController>(box.MatchLost);
         Button("Menu", box.MatchLost.transform);
         Button("PlayAgain", box.MatchLost.transform, "Play again");
-        box.PlayerWon = message("PlayerWon", "The winner is the player who potted the black.");
+        box.PlayerWon = message("PlayerWon", "Match over: we have a winner.");
         box.OpponentLeft = message("OpponentLeft", "Your opponent left. You win 250 coins.");
         Add<OpponentLeftController>(box.OpponentLeft);
         Button("Menu", box.OpponentLeft.transform);
