@@ -226,6 +226,8 @@ public static class Program
             var aim = GameObject.Find("AimingBall");
             lines.Add(string.Format(CultureInfo.InvariantCulture, "stick: {0}, angle {1:0}, shoots toward {2}", game.Stick.gameObject.activeSelf && game.Stick.stickSprite.enabled ? "shown" : "hidden", angle, game.Stick.ShootDirection)
                 + (aim != null && aim.GetComponent<SpriteRenderer>().enabled ? ", aiming line to " + aim.transform.position : string.Empty));
+            var computer = game.gamePlay as GamePlayVersusAIMaths;
+            if (computer != null && computer.ComputerTarget != null) lines.Add("computer aims at " + computer.ComputerTarget.name);
             if (game.ShotNotAllowedIndicator.activeSelf) lines.Add("shot not allowed marker at " + game.ShotNotAllowedIndicator.transform.position);
             if (game.ControllsLock.activeSelf) lines.Add("controls locked");
             lines.Add("white ball " + game.WhiteBall.transform.position + (game.WhiteBall.GetComponent<Rigidbody>().velocity == Vector3.zero ? "" : " rolling"));
