@@ -48,6 +48,7 @@ public class LoginWindowController : MonoBehaviour {
         if(succesfull == true) //registrat cu succes
         {
             Game.PlayerInformation.PlayerName = nickInput.text;
+            Game.PlayerInformation.PlayerRegistrationCode = tokenInput.text;
             errorMessage.SetActive(false);
             Game.MessageBox.Hide();
         }

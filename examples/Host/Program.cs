@@ -240,7 +240,7 @@ public static class Program
             var text = mesh != null ? mesh.text : field != null ? field.text : null;
             if (string.IsNullOrEmpty(text) || !g.activeInHierarchy || UnderHiddenBox(g.transform)) continue;
             if (mesh != null && (mesh.color.a <= 0.05f || g.GetComponent<Renderer>() != null && !g.GetComponent<Renderer>().enabled)) continue;
-            var name = g.transform.parent == null ? g.name : g.transform.parent.name + "/" + g.name;
+            var name = string.Join("/", Path(g).Split('/').Reverse().Take(3).Reverse()).TrimStart('/');
             lines.Add("  " + name + ": " + text);
         }
         return string.Join("\n", lines);
