@@ -214,7 +214,8 @@ public static class Program
         if (side != null) lines.Add("side menu: " + (side.transform.localScale.x > 0 ? "open" : "closed")
             + (side.windowActive ? ", window " + windows.windowType : string.Empty));
         var box = UnityEngine.Object.FindObjectOfType<MessageBox>();
-        if (box != null && box.Shown) lines.Add("message: " + box.CurrentWindow);
+        if (box != null && box.Shown) lines.Add("message: " + string.Join(", ", box.transform.Cast<Transform>()
+            .Where(t => t.gameObject.activeSelf && t.GetComponent<CloseWindow>() == null).Select(t => t.name)));
         var game = UnityEngine.Object.FindObjectOfType<GameController>();
         if (game != null)
         {
@@ -237,7 +238,11 @@ public static class Program
         {
             var mesh = g.GetComponent<TextMesh>();
             var field = g.GetComponent<UnityEngine.UI.Text>();
+            var sprite = g.GetComponent<SpriteRenderer>();
             var text = mesh != null ? mesh.text : field != null ? field.text : null;
+            // The items shown in a message and the chosen ones in the profile.
+            if (sprite != null && sprite.sprite != null && sprite.color.a > 0.05f && (box.Shown && Path(g).StartsWith(Path(box.gameObject)) || g.transform.parent.GetComponent<CustomizeController>() != null))
+                text = "[" + sprite.sprite.name + "]";
             if (string.IsNullOrEmpty(text) || !g.activeInHierarchy || UnderHiddenBox(g.transform)) continue;
             if (mesh != null && (mesh.color.a <= 0.05f || g.GetComponent<Renderer>() != null && !g.GetComponent<Renderer>().enabled)) continue;
             var name = string.Join("/", Path(g).Split('/').Reverse().Take(3).Reverse()).TrimStart('/');

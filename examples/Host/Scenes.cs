@@ -44,6 +44,8 @@ public static class Scenes
         var sprite = Add<SpriteRenderer>(Make(name, parent));
         sprite.sprite = Art(name);
         sprite.color = new Color(1, 1, 1, alpha);
+        // One that starts hidden fades in with its window.
+        if (alpha < 1) Add<OpacityValue>(sprite.gameObject);
         return sprite;
     }
 
