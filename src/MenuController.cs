@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Switches the menu screens, fading the current one out and the new one in with its background, and
-/// handles the buttons of the game-mode and register screens.
+/// handles the buttons of the game-mode and register screens, and the table's exit-room button.
 /// </summary>
 public class MenuController : MonoBehaviour
 {
@@ -45,6 +45,11 @@ public class MenuController : MonoBehaviour
                 {
                     Game.SoundController.PlaySound(Game.SoundController.clickAudioClip);
                     Game.MessageBox.ShowMessage(MessageBox.MessageType.Login);
+                }
+                else if (_hit.transform.name == "ExitRoomButton" && screen == currenScreen)
+                {
+                    Game.SoundController.PlaySound(Game.SoundController.clickAudioClip);
+                    Game.MessageBox.ShowMessage(MessageBox.MessageType.ExitRoom);
                 }
                 else if (_hit.transform.name == "Back" && screen == currenScreen)
                 {

@@ -34,9 +34,9 @@ public class Server : MonoBehaviour {
 		tmpColor.a = coinsGame == "True" ? 0.8f : 0.2f;
 		this.coinsGame.color = tmpColor;
         
-        // Play is clickable only while a player 2 name is present; rooms with both names set are
-        // drawn dimmed at 0.2.
-        playButton.GetComponent<Collider>().enabled = player1 != string.Empty && player2 != string.Empty;
+        // Play is clickable only while the room waits for a second player; rooms with both names
+        // set are drawn dimmed at 0.2.
+        playButton.GetComponent<Collider>().enabled = !(player1 != string.Empty && player2 != string.Empty);
         
         tmpColor.a =  player1 != string.Empty && player2 != string.Empty ? 0.2f : 0.8f;
         

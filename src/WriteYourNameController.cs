@@ -10,6 +10,11 @@ public class WriteYourNameController : MonoBehaviour {
 	void Update () {
         if(Game.MessageBox.IsButtonClicked("Play"))
         {
+            // The online nick is kept, then the lobby connects under it.
+            PlayerPrefs.SetString("OnlineNick", PlayerNameInput.text);
+            Game.NetworkInformation.PlayerName = PlayerNameInput.text;
+            Game.MessageBox.Hide();
+            Game.NetworkInformation.ConnectToMasterServer();
         }
 	}
 }

@@ -89,7 +89,9 @@ public static class Program
             default:
                 return "unknown command: " + words[0] + ". " + Help;
         }
-        foreach (var rpc in PhotonCloud.Sent.Skip(sent)) answer += "\n[to peer] " + rpc;
+        // What went to the other player, a repeated RPC once with its count.
+        foreach (var rpc in PhotonCloud.Sent.Skip(sent).GroupBy(r => r))
+            answer += "\n[to peer] " + rpc.Key + (rpc.Count() > 1 ? " x" + rpc.Count() : string.Empty);
         return answer.Trim();
     }
 

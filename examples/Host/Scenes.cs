@@ -385,6 +385,7 @@ public static class Scenes
         PlayerInformation player;
         Shell(out menu, out box, out player);
         menu.currenScreen = Screen("GameScreen", menu.transform, true);
+        Button("ExitRoomButton", menu.currenScreen.transform, "Exit");
 
         var table = Make("Table");
         var tableCollider = Add<BoxCollider>(Make("OnTableCollider", table.transform));

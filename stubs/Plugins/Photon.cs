@@ -90,12 +90,12 @@ public class PhotonView : UnityEngine.Component
 
     public static PhotonView Get(UnityEngine.Component component) { return component.GetComponent<PhotonView>(); }
 
-    /// <summary>All runs the method here at once; Others goes to the other player in the room.</summary>
+    /// <summary>All runs the method here at once and goes to the other player in the room; Others only goes there.</summary>
     public void RPC(string methodName, PhotonTargets target, params object[] parameters)
     {
         if (target != PhotonTargets.Others && target != PhotonTargets.OthersBuffered)
             Run(PhotonNetwork.player, methodName, parameters);
-        if (target != PhotonTargets.All && target != PhotonTargets.AllBuffered && PhotonNetwork.otherPlayers.Length > 0)
+        if (PhotonNetwork.otherPlayers.Length > 0)
             PhotonCloud.Sent.Add(name + "." + methodName + "(" + string.Join(", ", parameters) + ")");
     }
 
