@@ -131,7 +131,7 @@ public static class Program
     {
         var target = Visible(name).FirstOrDefault(g => g.GetComponent<Collider>() != null && g.GetComponent<Collider>().enabled);
         if (target == null) return false;
-        var screen = Camera.main.WorldToScreenPoint(target.transform.position);
+        var screen = Camera.main.WorldToScreenPoint(target.transform.position + target.GetComponent<Collider>().center);
         Input.mousePosition = new Vector3(screen.x, screen.y, 0);
         return true;
     }
@@ -210,7 +210,7 @@ public static class Program
     {
         var lines = new List<string> { "scene: " + Application.loadedLevelName };
         var menu = UnityEngine.Object.FindObjectOfType<MenuController>();
-        if (menu != null && menu.currenScreen != null) lines.Add("screen: " + menu.currenScreen.name + (menu.Loading.activeSelf ? " (loading)" : string.Empty));
+        if (menu != null && menu.currenScreen != null) lines.Add("screen: " + menu.currenScreen.name + ", background " + menu.BackGroundImage.sprite.name + (menu.Loading.activeSelf ? " (loading)" : string.Empty));
         var side = UnityEngine.Object.FindObjectOfType<WindowController>();
         var windows = UnityEngine.Object.FindObjectOfType<WindowsController>();
         if (side != null) lines.Add("side menu: " + (side.transform.localScale.x > 0 ? "open" : "closed")
@@ -218,6 +218,8 @@ public static class Program
         var box = UnityEngine.Object.FindObjectOfType<MessageBox>();
         if (box != null && box.Shown) lines.Add("message: " + string.Join(", ", box.transform.Cast<Transform>()
             .Where(t => t.gameObject.activeSelf && t.GetComponent<CloseWindow>() == null).Select(t => t.name)));
+        var list = UnityEngine.Object.FindObjectOfType<ScrollViewController>();
+        if (list != null && side.windowActive) lines.Add(string.Format(CultureInfo.InvariantCulture, "list {0} scrolled by {1:0.00}", list.name, list.transform.position.y));
         var game = UnityEngine.Object.FindObjectOfType<GameController>();
         if (game != null)
         {

@@ -139,6 +139,18 @@ public static class Scenes
 
         windows.StoreWindow = window("StoreWindow");
         var items = Make("Items", windows.StoreWindow.transform);
+        // The list is dragged on its scroll strip, and eases back inside the window's bounds.
+        var scroll = Add<ScrollViewController>(items);
+        Add<BoxCollider>(items).center = new Vector3(9, 0, -1);
+        items.GetComponent<BoxCollider>().size = new Vector3(1, 6, 0.1f);
+        scroll.windowController = windowController;
+        scroll.listTop = Make("ListTop", items.transform).transform;
+        scroll.listTop.position = new Vector3(9, 10, 0);
+        scroll.listBottom = Make("ListBottom", items.transform).transform;
+        scroll.windowsTop = Make("WindowTop", windows.StoreWindow.transform).transform;
+        scroll.windowsTop.position = new Vector3(9, 8, 0);
+        scroll.windowsBottom = Make("WindowBottom", windows.StoreWindow.transform).transform;
+        scroll.windowsBottom.position = new Vector3(9, 2, 0);
         foreach (ResourcesController.Tables t in Enum.GetValues(typeof(ResourcesController.Tables)))
             StoreItemOf(items.transform, t.ToString(), StoreItem.Type.Table, (int)t).Table = t;
         foreach (ResourcesController.BallSets b in Enum.GetValues(typeof(ResourcesController.BallSets)))
@@ -228,6 +240,7 @@ public static class Scenes
             return m;
         };
 
+        box.roomNameInput = Add<KeyboardInputScript>(Make("RoomNameInput", t));
         box.CloseButton = Button("Close", t, "X");
         Add<CloseWindow>(box.CloseButton);
         box.blackScreen = Make("BlackScreen", t, false);
