@@ -235,6 +235,7 @@ public static class Program
             if (computer != null && computer.ComputerTarget != null) lines.Add("computer aims at " + computer.ComputerTarget.name);
             if (game.ShotNotAllowedIndicator.activeSelf) lines.Add("shot not allowed marker at " + game.ShotNotAllowedIndicator.transform.position);
             if (game.ControllsLock.activeSelf) lines.Add("controls locked");
+            lines.Add(string.Format(CultureInfo.InvariantCulture, "spin: side {0:0.0}, forward {1:0.0}", game.BallRotation.SideRotation(), game.BallRotation.ForwardRotation()));
             lines.Add("white ball " + game.WhiteBall.transform.position + (game.WhiteBall.GetComponent<Rigidbody>().velocity == Vector3.zero ? "" : " rolling"));
             lines.Add("balls on table: " + string.Join(" ", game.Balls.Where(b => b != null).Select(b => b.name.Replace("Ball", ""))));
         }
