@@ -40,8 +40,8 @@ public class LoginWindowController : MonoBehaviour {
     }
 
     /// <summary>
-    /// On success the nick field becomes PlayerName and the dialog closes; on failure the returned
-    /// message is shown.
+    /// On success the nick field becomes PlayerName, the code is kept and the dialog closes; on
+    /// failure the returned message is shown.
     /// </summary>
     void DataBase_OnRegisterPlayerFinnished(bool succesfull, string messsage)
     {
