@@ -65,8 +65,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public Transform transform { get; private set; }
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -199,7 +197,6 @@ namespace UnityEngine
             set { localPosition = parentValue == null ? value : value - parentValue.position; }
         }
 
-        public Quaternion localRotation { get { return rotation; } set { rotation = value; } }
         public Vector3 lossyScale
         {
             get
@@ -211,16 +208,12 @@ namespace UnityEngine
 
         public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
         public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
-        public int childCount { get { return children.Count; } }
         internal string path { get { return (parentValue == null ? "" : parentValue.path) + "/" + name; } }
 
         public void Translate(Vector3 v) { position += rotation * v; }
         public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
         public void Rotate(Vector3 eulerAngles) { rotation = rotation * Quaternion.Euler(eulerAngles); }
         public Transform FindChild(string childName) { return children.FirstOrDefault(c => c.name == childName); }
-        public Transform Find(string childName) { return FindChild(childName); }
-        public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
         public T[] GetComponentsInChildren<T>()

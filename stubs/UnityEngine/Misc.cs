@@ -11,7 +11,7 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, Return, Escape, Space, A, D, S, W }
+    public enum KeyCode { A, D, S, W }
 
     public static class Time
     {
@@ -167,7 +167,7 @@ namespace UnityEngine
     public class Texture : Object { public int width = 256, height = 256; }
     public class Texture2D : Texture { }
     public class Sprite : Object { public Texture2D texture = new Texture2D(); }
-    public class Material : Object { public Texture mainTexture; public Color color = Color.white; }
+    public class Material : Object { public Texture mainTexture; }
     public class AudioClip : Object { }
     public class AnimationClip : Object { }
 
