@@ -75,9 +75,10 @@ namespace UnityEngine
     {
         public Vector3 velocity, angularVelocity;
         public bool useGravity = true, isKinematic;
-        public float mass = 1, drag = 1.5f;
+        const float drag = 1.5f;
 
-        public void AddForce(Vector3 force, ForceMode mode) { velocity += force / mass; }
+        // A body of unit mass: an impulse adds to the velocity as it is.
+        public void AddForce(Vector3 force, ForceMode mode) { velocity += force; }
 
         internal void Move(float dt)
         {
