@@ -240,9 +240,9 @@ public class EightRuleManager : RuleManager
                 }
             }
         }
-        // On a closed table, hitting the black first also counts here, even when the black is the
-        // legal target.
-        if (TableState == TableState.ClosedTable && firstBallHitted != CurrentPlayerPlaying.BillarBallType)
+        // On a closed table, the first ball hit must be a legal target: the player's group, or the
+        // black once the group is down.
+        if (TableState == TableState.ClosedTable && !IsShotAllowed(firstBallHitted))
         {
             return FoulType.WhiteBallHitOpponentBallType;
         }

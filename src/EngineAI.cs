@@ -13,11 +13,11 @@ public class EngineAI
 
 
     /// <summary>
-    /// whiteBall is read before anything can set it, so it must hold a value at this point or the
-    /// constructor throws.
+    /// The rays start at the white ball, so the caller hands it in.
     /// </summary>
-    public EngineAI()
+    public EngineAI(GameObject whiteBall)
     {
+        this.whiteBall = whiteBall;
         ray.direction = new Vector3(0, 0, 0);
         ray.origin = whiteBall.transform.position;
     }

@@ -22,8 +22,8 @@ public class FoulInfoController : MonoBehaviour
                 break;
         }
 
-        // Earlier calls are not cancelled, so a second foul within 3 seconds is hidden by the
-        // first call's timer.
+        // An earlier notice's timer is cancelled, so a second foul stays its full 3 seconds.
+        StopAllCoroutines();
         StartCoroutine(ShowFoul());
     }
 

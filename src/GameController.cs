@@ -28,6 +28,7 @@ public class GameController : MonoBehaviour {
 
 
     public List<GameObject> Balls;
+    private List<GameObject> ballsInTextureOrder;
     public TextMesh debug;
     public bool gameover;
     public bool isMyTurn;
@@ -97,6 +98,12 @@ public class GameController : MonoBehaviour {
         LoadBallTextures(ballSet);
         fistPlayerTurnInfoLabel.ReloadTurnBalls();
         secondPlayerTurnInfoLabel.ReloadTurnBalls();
+    }
+
+    void Awake()
+    {
+        // Kept whole, because potted balls drop out of Balls and would shift the texture numbers.
+        ballsInTextureOrder = new List<GameObject>(Balls);
     }
 
     void Start()
@@ -266,6 +273,7 @@ public class GameController : MonoBehaviour {
 
     public void PlayBallInPocketSound()
     {
+        GetComponent<AudioSource>().volume = 1;
         GetComponent<AudioSource>().clip = pocketAudioClip;
         GetComponent<AudioSource>().Play();
     }
@@ -291,6 +299,7 @@ public class GameController : MonoBehaviour {
         {
             WhiteBall.GetComponent<Rigidbody>().AddForce(Stick.ShootDirection*shootPower, ForceMode.Impulse);
             gamePlay.RegisterBallStarted();
+            WhiteBall.GetComponent<HandBall>().Enable(false);
             InvokeShootMade();
             // Volume grows with power: a power of 15 plays at 0.5, and 30 plays at full volume.
             PlayShootSound(shootPower/30f);
@@ -300,11 +309,12 @@ public class GameController : MonoBehaviour {
     public void LoadBallTextures(string ballset)
     {
         
-        // Textures load from Resources/BallTextures/<ballset>/<n>, where n is the list position
-        // plus one. The file names depend on the order of Balls.
-        for (int i = 0; i < Balls.Count; i++)
+        // Textures load from Resources/BallTextures/<ballset>/<n>, where n is the position in the
+        // starting Balls list plus one; potted balls are skipped.
+        for (int i = 0; i < ballsInTextureOrder.Count; i++)
         {
-            Balls[i].GetComponent<Renderer>().material.mainTexture = Resources.Load("BallTextures/" + ballset + "/" + (i + 1)) as Texture2D;
+            if (ballsInTextureOrder[i] != null)
+                ballsInTextureOrder[i].GetComponent<Renderer>().material.mainTexture = Resources.Load("BallTextures/" + ballset + "/" + (i + 1)) as Texture2D;
             
         }
     }
@@ -325,6 +335,8 @@ public class GameController : MonoBehaviour {
     public void FoulMade(FoulType foulType)
     {
         FoulInfoController.ShowFoulInfo(foulType);
+        // After a foul the next player takes the white ball in hand.
+        WhiteBall.GetComponent<HandBall>().Enable(true);
         // The white ball goes back to its start spot if it was pocketed, or for any foul made
         // before the break.
         if (foulType == FoulType.WhiteBallDocked || gamePlay.ruleManger.TableState == TableState.BeforeBreakingShoot)

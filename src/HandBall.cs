@@ -26,7 +26,7 @@ public class HandBall : MonoBehaviour
 
     void OnMouseDown()
     {
-        on = true;
+        on = IsBallInHand;
     }
 
     void OnMouseUp()

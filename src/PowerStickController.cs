@@ -68,8 +68,10 @@ public class PowerStickController : MonoBehaviour
 
     private void OnMouseUp()
     {
+        // A finger that slid off has already let the stick go in OnMouseExit.
+        if (on)
+            StartCoroutine(GoBackToStartPosition());
         on = false;
-        StartCoroutine(GoBackToStartPosition());
        
     }
 

@@ -85,6 +85,16 @@ public class EightRuleManagerTests
         rules2.RegisterBallInHole(BillardBallType.Black, HoleType.Corner);
         rules2.RegisterShootFinnished();
         Assert.Same(first, winner);
+
+        // With the group down, the black is the legal first ball.
+        var rules3 = new EightRuleManager(first, second);
+        rules3.OnFoulMade += f => foul = f;
+        rules3.TableState = TableState.ClosedTable;
+        rules3.PottedBalls["Full"] = 7;
+        rules3.RegisterShootStarted();
+        rules3.RegisterWhiteBallHitOtherBall(BillardBallType.Black);
+        rules3.RegisterShootFinnished();
+        Assert.Equal(FoulType.NoFoul, foul);
     }
 
     [Fact]
