@@ -84,9 +84,10 @@ public class Chat : MonoBehaviour {
 			screenMsgs.Add(msg);
 			
 			messages.Add(messageInfo.sender.name+": "+newLine);
-			// The input field is reset to a single underscore on every client, not just on the
-			// sender's.
-			input.text = "_";
+			// Only the sender's input field is reset to a single underscore; a draft being typed
+			// elsewhere stays.
+			if(messageInfo.sender.isLocal)
+				input.text = "_";
 				
 			if(!Game.WindowController.menuActive)
 			{

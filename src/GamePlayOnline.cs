@@ -101,10 +101,11 @@ public class GamePlayOnline : GamePlay
     public void UpdatePlayerNames(string player1name, string player2name)
     {
         // Two equal nicks would make every turn check compare equal, so the second name gets a "1"
-        // suffix, and the peer that owns it renames its own stored name to match.
+        // suffix, and the peer that owns it (the non-master, which sent this) renames its own stored
+        // name to match.
         if (player1name == player2name)
         {
-            if (Game.NetworkInformation.PlayerName == player2name)
+            if (!PhotonNetwork.isMasterClient)
             {
                 Game.NetworkInformation.PlayerName = player2name + "1"; 
             }
@@ -190,6 +191,7 @@ public class GamePlayOnline : GamePlay
         Game.GameController.ControllsLock.SetActive(true);
         // Stops the running turn countdown so it does not end the turn during the shot.
         countTime = false;
+        StopAllCoroutines();
         ruleManger.RegisterShootStarted();
     }
 

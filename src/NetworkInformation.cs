@@ -141,8 +141,11 @@ public class NetworkInformation : Photon.MonoBehaviour
                 }
             }
             
-            // Room name is derived from the list size, e.g. 4 listed rooms give "room5".
-            PhotonNetwork.CreateRoom("room"+(PhotonNetwork.GetRoomList().Length+1), new RoomOptions() { customRoomProperties = customPropertiesToSet, maxPlayers = 3, customRoomPropertiesForLobby = customPropertiesForLobby }, null);
+            // Room name is derived from the list size, e.g. 4 listed rooms give "room5", or the next
+            // number that no listed room has.
+            int number = PhotonNetwork.GetRoomList().Length+1;
+            while(System.Array.Exists(PhotonNetwork.GetRoomList(), listed => listed.name == "room"+number)) number++;
+            PhotonNetwork.CreateRoom("room"+number, new RoomOptions() { customRoomProperties = customPropertiesToSet, maxPlayers = 2, customRoomPropertiesForLobby = customPropertiesForLobby }, null);
         }
 
         
@@ -305,15 +308,17 @@ public class NetworkInformation : Photon.MonoBehaviour
         //it is important to keep the same custom properties, which represent player names
         PhotonNetwork.room.SetCustomProperties(customPropertiesToSet);
         
-        //if the player is still in the room, the win is registered and the player leaves the room
+        //if the player is still in the room, the win is registered (unless the game is already over)
+        //and the player leaves the room
         if(PhotonNetwork.inRoom)
         {
             // Leaving the room here triggers OnLeftRoom, which tells the player the opponent left
             // unless the game is over.
-            Game.PlayerInformation.RegisterPlayerWon();
+            if(!Game.GameController.gameover)
+                Game.PlayerInformation.RegisterPlayerWon();
             PhotonNetwork.LeaveRoom();
         }
-        else
+        else if(!Game.GameController.gameover)
         {
             //otherwise the loss is registered
             Game.PlayerInformation.RegisterPlayeLost();

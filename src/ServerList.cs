@@ -54,10 +54,11 @@ public class ServerList : MonoBehaviour {
 			noRooms = true;
 		}
 		
-		// One row per room, in list order; more rooms than rows would index past the servers
-		// array.
+		// One row per room, in list order; rooms beyond the last row are not shown.
 		foreach(RoomInfo room in PhotonNetwork.GetRoomList())
 		{
+			if(k == servers.Length)
+				break;
 			servers[k].SetActive(true);
 			// k is incremented before UpdateData reads it, so the displayed ids start at 1.
 			servers[k++].GetComponent<Server>().UpdateData(k,

@@ -43,6 +43,21 @@ public class OnlineTests : HostScene
         Assert.True(Game.MessageBox.MatchWonOnline.activeSelf);
         Assert.Equal("alice", Game.MessageBox.WinnerOnline.text);
         Assert.Equal(1, Game.PlayerInformation.PlayerWins);
+        Run("peer leave", "wait 0.5");
+        Assert.Equal(1, Game.PlayerInformation.PlayerWins);
+    }
+
+    [Fact]
+    public void SameNickRenamesOnlyTheJoiningPlayerAndEachShotRestartsTheCountdown()
+    {
+        Run("click PlayOnline", "wait 2.5", "peer join alice", "peer rpc Online UpdatePlayerNames alice alice");
+        Assert.Equal("alice", Game.NetworkInformation.PlayerName);
+        Assert.Equal("alice1", Game.GameController.gamePlay.ruleManger.SecondPlayer.Nick);
+
+        // Two turns end within the countdown's two-second step: only the last countdown runs.
+        Run("peer rpc Online RegisterBallStartedRPC", "peer rpc Online RegisterShootFinnishedRPC", "wait 1",
+            "peer rpc Online RegisterBallStartedRPC", "peer rpc Online RegisterShootFinnishedRPC", "wait 3.5");
+        Assert.Equal("29s", ((GamePlayOnline)Game.GameController.gamePlay).Time.text);
     }
 
     [Fact]
@@ -66,6 +81,8 @@ public class OnlineTests : HostScene
         flags["PLAYER1_NAME"] = "bob";
         flags["RANKING_GAME"] = "True";
         PhotonCloud.OpenRoom("bobs", "bob", flags);
+        // More rooms than the list's five rows.
+        for (int i = 2; i <= 6; i++) PhotonCloud.OpenRoom("room" + i, "carol", flags);
         Run("click PlayOnline", "wait 1.5");
         var row = GameObject.Find("Server1").GetComponent<Server>();
         Assert.Equal("1  bobs", row.Name.text);
