@@ -13,6 +13,10 @@ public class AP : MonoBehaviour {
 
     void OnMouseDown()
     {
+        // A fade still running is stopped, so the new one is the only one to change alpha.
+        StopAllCoroutines();
+        if (other != null)
+            other.StopAllCoroutines();
         if(!appear)
         {
             StartCoroutine(Appear(0.1f));
@@ -27,6 +31,9 @@ public class AP : MonoBehaviour {
                 StartCoroutine(other.dAppear(0.05f));
             appear = false;
         }
+        // The linked sprite now fades the same way, so its flag follows.
+        if (other != null)
+            other.appear = appear;
     }
 
     /// <summary>

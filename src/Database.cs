@@ -59,7 +59,7 @@ public class Database : MonoBehaviour
         InitJsonPlayer(j);
 
         j.AddField("Nick", playerName);
-        j.AddField("Email", string.Empty);
+        j.AddField("Email", email);
 
         string json = j.Print();
 
@@ -83,10 +83,10 @@ public class Database : MonoBehaviour
             }
             else
             {
+                Game.PlayerInformation.PlayerName = playerName;
+                Game.PlayerInformation.PlayerRegistrationCode = www.text;
                 if (OnRegisterPlayerFinnished != null)
                 {
-                    Game.PlayerInformation.PlayerName = playerName;
-                    Game.PlayerInformation.PlayerRegistrationCode = www.text;
                     OnRegisterPlayerFinnished(true, string.Empty);
                 }
             }
@@ -203,6 +203,9 @@ public class Database : MonoBehaviour
         yield return new WaitForSeconds(1);
 
         _getRankForPlayerResult = 1;
+        // The rank is known only now; the value returned by GetRankForPlayer is the one before.
+        if (OnGetPlayerRankFinnished != null)
+            OnGetPlayerRankFinnished(_getRankForPlayerResult);
     }
 
     public void GetTopPlayers()

@@ -45,6 +45,8 @@ public class LoginWindowController : MonoBehaviour {
     /// </summary>
     void DataBase_OnRegisterPlayerFinnished(bool succesfull, string messsage)
     {
+        // Each click subscribes for one answer only.
+        Game.DataBase.OnRegisterPlayerFinnished -= DataBase_OnRegisterPlayerFinnished;
         if(succesfull == true) //registrat cu succes
         {
             Game.PlayerInformation.PlayerName = nickInput.text;

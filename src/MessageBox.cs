@@ -103,6 +103,7 @@ public class MessageBox : MonoBehaviour
 		NoRoomsOnline.SetActive(false);
         StartNewGame.SetActive(false);
         PlayerInfo.SetActive(false);
+        ExitRoom.SetActive(false);
         GameOver.SetActive(false);
         MatchWon.SetActive(false);
         MatchLost.SetActive(false);

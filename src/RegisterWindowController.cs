@@ -23,7 +23,7 @@ public class RegisterWindowController : MonoBehaviour
 
     public bool IsValid(string emailaddress)
     {
-        string pattern = @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$";
+        string pattern = @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$";
 
         return System.Text.RegularExpressions.Regex.IsMatch(emailaddress, pattern);
     }
@@ -59,6 +59,8 @@ public class RegisterWindowController : MonoBehaviour
 
     void DataBase_OnRegisterPlayerFinnished(bool succesfull, string message)
     {
+        // Each click subscribes for one answer only.
+        Game.DataBase.OnRegisterPlayerFinnished -= DataBase_OnRegisterPlayerFinnished;
         Debug.Log("Registration Successfull");
         if (succesfull)
         {

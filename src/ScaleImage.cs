@@ -12,7 +12,7 @@ public class ScaleImage : MonoBehaviour {
 		// Scales width by the screen-to-texture ratio. A 1024-wide texture on a 2048-wide screen
 		// gets x scale 2.
 		this.scaleX = (float)Screen.width / GetComponent<SpriteRenderer>().sprite.texture.width;
-		this.scaleY = (float)Screen.currentResolution.height / GetComponent<SpriteRenderer>().sprite.texture.height;
+		this.scaleY = (float)Screen.height / GetComponent<SpriteRenderer>().sprite.texture.height;
 		this.transform.localScale = new Vector3 (this.scaleX, this.scaleY, 1);
 	}
 }

@@ -27,9 +27,9 @@ public class WindowController : MonoBehaviour
     public void ShowWindow()
     {
         Game.SoundController.PlaySound(Game.SoundController.windowOpenSound);
-        // Opens the menu and the window together, so both coroutines grow the x scale at the same
-        // time.
-        ShowMenu();
+        // Marks the menu open; the window's own growth passes the menu size, so only one
+        // coroutine sets the x scale.
+        menuActive = true;
         StartCoroutine(ShowWindowCoroutine());
     }
 

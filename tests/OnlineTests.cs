@@ -31,7 +31,7 @@ public class OnlineTests : HostScene
         Assert.Equal("160", match.Player2Points.text);
         Assert.Contains("NetworkInformation.SendPlayerPoints(0)", PhotonCloud.Sent);
 
-        Run("click Close", "wait 0.5");
+        Run("click Close", "wait 0.5", "click ExitRoomButton", "click Close", "wait 0.5");
         Shoot();
         Run("hit Ball9", "wait 4");
         Assert.Contains("Online.RegisterShootFinnishedRPC()", PhotonCloud.Sent);
@@ -41,6 +41,7 @@ public class OnlineTests : HostScene
         Run("peer rpc Online RegisterBallStartedRPC", "peer rpc Online RegisterBallHitOtherBallRPC 4",
             "peer rpc Online RegisterBallInHoleRPC 2 0 Ball8", "peer rpc Online RegisterShootFinnishedRPC", "wait 0.5");
         Assert.True(Game.MessageBox.MatchWonOnline.activeSelf);
+        Assert.False(Game.MessageBox.ExitRoom.activeSelf);
         Assert.Equal("alice", Game.MessageBox.WinnerOnline.text);
         Assert.Equal(1, Game.PlayerInformation.PlayerWins);
         Run("peer leave", "wait 0.5");

@@ -51,7 +51,12 @@ public class ScoresTests : HostScene
     {
         Register("bob", "bob-at-mail");
         Assert.Equal("Email you entered is invalid.", Error("RegisterError"));
+        var console = Console.Out;
+        var log = new System.IO.StringWriter();
+        Console.SetOut(log);
         Run("type EmailInput bob@mail.com", "click RegisterNewUser", "wait 1.5");
+        Console.SetOut(console);
+        Assert.Contains("bob <bob@mail.com>", log.ToString());
         Assert.True(Game.PlayerInformation.IsPlayerRegistered);
         Assert.Equal("bob", Game.PlayerInformation.PlayerName);
         Assert.False(Game.MessageBox.Shown);
@@ -77,6 +82,11 @@ public class ScoresTests : HostScene
         Run("type LoginCode " + code, "click Login", "wait 1.5");
         Assert.True(Game.PlayerInformation.IsPlayerRegistered);
         Assert.Equal("bob", Game.PlayerInformation.PlayerName);
+
+        // The Login dialog's answers are done with: a new registration keeps its own code.
+        Register("cid", "cid@mail.com");
+        Assert.Equal("cid", Game.PlayerInformation.PlayerName);
+        Assert.NotEqual(code, Game.PlayerInformation.PlayerRegistrationCode.Trim('"'));
     }
 
     [Fact]

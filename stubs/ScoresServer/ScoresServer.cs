@@ -53,7 +53,7 @@ public static class ScoresServer
                 if (string.IsNullOrEmpty(nick) || find(nick) != null) return Results.Json(string.Empty);
                 var player = new Player { Nick = nick, RegistrationCode = Guid.NewGuid().ToString("N").Substring(0, 8) };
                 players.Add(player);
-                Console.WriteLine("[scores] registered " + nick + ", registration code " + player.RegistrationCode);
+                Console.WriteLine("[scores] registered " + nick + " <" + field(json, "Email").GetString() + ">, registration code " + player.RegistrationCode);
                 return Results.Json(player.RegistrationCode);
             }
         });

@@ -37,13 +37,10 @@ namespace UnityEngine
         public static bool GetKeyDown(string key) { return down.Contains(key); }
     }
 
-    public struct Resolution { public int width, height; }
-
     public static class Screen
     {
         public static int width { get { return 1280; } }
         public static int height { get { return 720; } }
-        public static Resolution currentResolution { get { return new Resolution { width = width, height = height }; } }
     }
 
     public static class Application
