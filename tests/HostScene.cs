@@ -15,7 +15,7 @@ public abstract class HostScene : IDisposable
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
         Environment.SetEnvironmentVariable("http_proxy", null);
         Debug.Quiet = true;
-        Engine.OnScriptException = e => throw e;
+        Engine.OnScriptException = e => System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e).Throw();
         PhotonCloud.Reset();
         Scenes.Register();
         Engine.Start("Menu");
