@@ -233,11 +233,11 @@ public class NetworkInformation : Photon.MonoBehaviour
         if (PhotonNetwork.isMasterClient == true)
         {
             Player1Name.text = PhotonNetwork.playerName;
-            Player2Name.text = PhotonNetwork.room.playerCount > 1 ? (string)PhotonNetwork.otherPlayers[0].name : string.Empty;
+            Player2Name.text = PhotonNetwork.room.playerCount > 1 ? PhotonNetwork.otherPlayers[0].name : string.Empty;
         }
         else
         {
-            Player1Name.text = PhotonNetwork.room.playerCount > 1 ? (string)PhotonNetwork.otherPlayers[0].name : string.Empty;
+            Player1Name.text = PhotonNetwork.room.playerCount > 1 ? PhotonNetwork.otherPlayers[0].name : string.Empty;
             Player2Name.text = PhotonNetwork.room.playerCount > 1 ? PhotonNetwork.playerName : string.Empty;
         }
     }

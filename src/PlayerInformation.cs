@@ -137,7 +137,7 @@ public class PlayerInformation : MonoBehaviour
     public void ChangeTable(StoreItem storeItem)
     {
         PlayerPrefs.SetInt("PLAYER_TABLE", (int)storeItem.Table);
-        Table = (ResourcesController.Tables)((int)storeItem.Table);
+        Table = storeItem.Table;
         playerTable = Game.ResourcesController.GetItemImage(storeItem.Table);
         // Shows the picked message after 0.1 s with the chosen item.
         Game.MessageBox.ShowMessage(MessageBox.MessageType.ItemPicked,0.1f,false,false,storeItem);
@@ -147,7 +147,7 @@ public class PlayerInformation : MonoBehaviour
     public void ChangeBallSet(StoreItem storeItem)
     {
         PlayerPrefs.SetInt("PLAYER_BALLSET", (int)storeItem.BallSets);
-        BallSet = (ResourcesController.BallSets)((int)storeItem.BallSets);
+        BallSet = storeItem.BallSets;
         playerBallSet = Game.ResourcesController.GetBallImage(storeItem.BallSets);
         Game.MessageBox.ShowMessage(MessageBox.MessageType.ItemPicked,0.1f,false,false,storeItem);
         customizeController.ReloadBallSet();
@@ -156,7 +156,7 @@ public class PlayerInformation : MonoBehaviour
     public void ChangeCue(StoreItem storeItem)
     {
         PlayerPrefs.SetInt("PLAYER_CUE", (int)storeItem.Cues);
-        Cue = (ResourcesController.Cues)((int)storeItem.Cues);
+        Cue = storeItem.Cues;
         playerCue = Game.ResourcesController.GetCueImage(storeItem.Cues);
         Game.MessageBox.ShowMessage(MessageBox.MessageType.ItemPicked,0.1f,false,false,storeItem);
 		customizeController.ReloadCue();
