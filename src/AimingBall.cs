@@ -19,13 +19,13 @@ public class AimingBall : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Vector3 stickRightNormaliezd = transform.position;
+        Vector3 lineStart = transform.position;
         // The line starts 0.24 units along the stick's right axis from this marker.
-        stickRightNormaliezd += Game.GameController.Stick.transform.right.normalized*0.24f;
+        lineStart += Game.GameController.Stick.transform.right.normalized*0.24f;
         // The marker and the line are shown only while the stick is active.
         GetComponent<SpriteRenderer>().enabled = Game.GameController.Stick.isActiveAndEnabled;
         _lineRenderer.enabled = Game.GameController.Stick.isActiveAndEnabled;
-        _lineRenderer.SetPosition(0, stickRightNormaliezd);
+        _lineRenderer.SetPosition(0, lineStart);
         _lineRenderer.SetPosition(1, Game.GameController.WhiteBall.transform.position);
 
         // The ray runs from the white ball opposite the stick's right axis; when nothing is hit,

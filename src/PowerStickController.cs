@@ -104,10 +104,10 @@ public class PowerStickController : MonoBehaviour
     {
         if (on)
         {
-            Vector3 a = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            Vector3 mousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             // Follows the pointer on x only, offset by 5.8 world units, so the grab point sits off
             // the stick's origin.
-            stick.position = new Vector3(a.x-5.8f, stick.position.y, stick.position.z);
+            stick.position = new Vector3(mousePosition.x-5.8f, stick.position.y, stick.position.z);
             // The bar sprite moves 1/15 of the stick's pull: a pull of 3 units shifts it 0.2.
             realStickSprite.localPosition = new Vector3(stickPosition.x + (startPosition.x - stick.position.x) / 15.0f, realStickSprite.localPosition.y, realStickSprite.localPosition.z);
         }     

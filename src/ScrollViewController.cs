@@ -8,8 +8,8 @@ using System.Collections;
 public class ScrollViewController : MonoBehaviour
 {
     public bool mouseDown;
-    private float startPosition;
-    private float startPosition2;
+    private float pointerStartY;
+    private float listStartY;
     public Transform listTop;
     public Transform listBottom;
     public Transform windowsTop;
@@ -29,8 +29,8 @@ public class ScrollViewController : MonoBehaviour
     {
         // Records the pointer and list heights at press so dragging moves the list by the
         // pointer's offset instead of jumping it to the pointer.
-        startPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition).y;
-        startPosition2 = transform.position.y;
+        pointerStartY = Camera.main.ScreenToWorldPoint(Input.mousePosition).y;
+        listStartY = transform.position.y;
         mouseDown = true;
     }
 
@@ -53,7 +53,7 @@ public class ScrollViewController : MonoBehaviour
             Vector3 mouse = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             transform.position = new Vector3(
                 transform.position.x,
-                startPosition2 + (mouse.y - startPosition),
+                listStartY + (mouse.y - pointerStartY),
                 transform.position.z);
         }
         else

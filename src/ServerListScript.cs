@@ -18,9 +18,9 @@ public class ServerListScript : MonoBehaviour {
 		public GameObject white_strip;
 		public GameObject flag;
 		
-		public Server(string name1,uint id)
+		public Server(string name,uint id)
 		{
-			this.name = name1;
+			this.name = name;
 			this.id = id;
 		}
 		
